@@ -1,0 +1,7 @@
+namespace EM.Client.Cls
+{
+    public class AnalizeLog:CBase
+    {
+        public AnalizeLog() { }
+    }
+}

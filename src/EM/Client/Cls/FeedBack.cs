@@ -1,0 +1,8 @@
+namespace EM.Client.Cls
+{
+    public class FeedBack:CBase
+    {
+        public FeedBack()
+        { }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Data.Common;
+
+namespace EM.Client.Cls
+{
+    public class KnowledgeAtrribute : CBase
+    {
+    }
+}

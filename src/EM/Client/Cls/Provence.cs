@@ -1,0 +1,10 @@
+namespace EM.Client.Cls
+{
+    public class Provence : CBase
+    {
+        public Provence()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EM.Client.Cls
+{
+    public class TimeUpdate:CBase
+    {
+        public TimeUpdate() { }
+
+        
+    }
+}

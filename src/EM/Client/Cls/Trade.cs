@@ -1,0 +1,11 @@
+namespace EM.Client.Cls
+{
+    public class Trade : CBase
+    {
+        public Trade()
+        { 
+        
+        }
+
+    }
+}

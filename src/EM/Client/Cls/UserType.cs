@@ -1,0 +1,10 @@
+namespace EM.Client.Cls
+{
+    public class UserType : CBase
+    {
+        public UserType()
+            : base()
+        {
+        }
+    }
+}

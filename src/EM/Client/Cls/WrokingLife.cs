@@ -1,0 +1,10 @@
+namespace EM.Client.Cls
+{
+    public class WrokingLife : CBase
+    {
+        public WrokingLife()
+        { 
+        
+        }
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * InterrelatedAD record type; it adds nothing beyond the CBase base class.
+ */
+using EM.Client.Common;
+
+
+namespace EM.Client.Cls
+{
+    public class InterrelatedAD : CBase
+    {
+        public InterrelatedAD()
+            : base()
+        {
+
+
+        }
+    }
+
+}

@@ -1,0 +1,18 @@
+/*
+ * UserLevel record type; it adds nothing beyond the CBase base class.
+ */
+using EM.Client.Common;
+
+namespace EM.Client.Cls
+{
+    public class UserLevel : CBase
+    {
+        public UserLevel()
+            : base()
+        {
+
+
+        }
+
+    }
+}

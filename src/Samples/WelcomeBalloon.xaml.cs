@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace Samples
+{
+    public partial class WelcomeBalloon
+    {
+        public WelcomeBalloon()
+        {
+            InitializeComponent();
+        }
+    }
+}
