@@ -4,7 +4,6 @@
  */
 using System;
 using System.Windows;
-using Hardcodet.Wpf.TaskbarNotification;
 
 using System.Threading;
 

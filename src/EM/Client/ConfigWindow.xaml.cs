@@ -1,5 +1,6 @@
 using EM.Client.Cls;
 using EM.Client.WcfServiceReference;
+using Microsoft.Win32;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -50,13 +51,18 @@ namespace EM.Client
             {
                 sysconfig.SetElement("dictionary", "");
             }
-            if (cbStart.IsChecked == true)
+            using (RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
             {
-                sysconfig.SetElement("start", "true");
-            }
-            else
-            {
-                sysconfig.SetElement("start", "false");
+                if (cbStart.IsChecked == true)
+                {
+                    sysconfig.SetElement("start", "true");
+                    run.SetValue("EM.Client", "\"" + Environment.ProcessPath + "\"");
+                }
+                else
+                {
+                    sysconfig.SetElement("start", "false");
+                    run.DeleteValue("EM.Client", false);
+                }
             }
             this.Close();
         }

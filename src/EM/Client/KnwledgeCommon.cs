@@ -1,6 +1,5 @@
 using EM.Client.Cls;
 using EM.Client.Common;
-using EM.Client.Properties;
 using EM.Client.WcfServiceReference;
 using System;
 using System.Data;

@@ -19,6 +19,7 @@ namespace EM.Client
         public Member member { get; set; }
 
         public string knowledgeid = string.Empty;
+        private string html = string.Empty;
         public LogManager logmanager = new LogManager();
         /// <param name="fid">知识库ID</param>
         public void ShowMap(string fid)
@@ -40,6 +41,7 @@ namespace EM.Client
                 wb.ObjectForScripting = s;    
 
                 string h = ConvertExtendedASCII(strBody);
+                html = h;
                 wb.NavigateToString(h);
             }
         }
@@ -100,6 +102,10 @@ namespace EM.Client
             sfd.ShowDialog();
 
             string fileName = sfd.FileName;            
+            if (!string.IsNullOrEmpty(fileName))
+            {
+                System.IO.File.WriteAllText(fileName, html);
+            }
         }
     
 

@@ -21,7 +21,10 @@ namespace EM.Client
             {
                 QuestionType clstemp = new QuestionType();
                 XmlNodeList nltemp = clstemp.GetQuestionTypeList();
-                comboBox1.ItemsSource = nltemp;
+                foreach (XmlNode node in nltemp)
+                {
+                    comboBox1.Items.Add(node.InnerText);
+                }
             }
             catch { }
 

@@ -13,6 +13,7 @@ namespace EM.Client {
         }
 
         private void btnReturnDocListByInform_Click(object sender, RoutedEventArgs e) {
+            this.Visibility = Visibility.Hidden;
         }
     }
 }

@@ -1,6 +1,5 @@
 using EM.Client.Cls;
 using EM.Client.Common;
-using EM.Client.Data;
 using EM.Client.WcfServiceReference;
 using EM.Client.WcfServiceReference;
 using System;
@@ -430,7 +429,13 @@ namespace EM.Client
         //下载指定的名称
         private void gridDocDetailByStore_Download_OnClick(object sender, RoutedEventArgs e)
         {
-            object id = dgMyStore.SelectedItem;
+            Member m = dgMyStore.SelectedItem as Member;
+            if (m != null)
+            {
+                DownSaveKnowledge(m.Id);
+                if (Down_OnDownClick != null)
+                    Down_OnDownClick(sender, e);
+            }
         }
         #endregion
 

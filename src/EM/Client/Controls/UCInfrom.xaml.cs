@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using EM.Client.Cls;
+using EM.Client.Common;
 using Colors = System.Windows.Media.Colors;
 using System.Data;
 using System.Data.OleDb;
@@ -32,6 +33,12 @@ namespace EM.Client.Controls
         {
             MyStore store = new MyStore();
             DataSet ds = store.GetDataSet("select * from T_Inform where fid= " + id);
+            if (ds.Tables[0].Rows.Count > 0)
+            {
+                ucInformDetailed.lbTitle.Text = Convert.ToString(ds.Tables[0].Rows[0]["ftitle"]);
+                ucInformDetailed.textBlockDeByInform.Text = Convert.ToString(ds.Tables[0].Rows[0]["fcontent"]);
+                ucInformDetailed.Visibility = Visibility.Visible;
+            }
         }
 
         /// <summary>
@@ -142,7 +149,7 @@ namespace EM.Client.Controls
 
         }
 
-        private void InitNotice()
+        public void InitNotice()
         {
             if ((!SysUtil.IsLogin) || String.IsNullOrEmpty(SysUtil.UserCode))//用户未登录直接退出
                 return;
@@ -166,6 +173,7 @@ namespace EM.Client.Controls
 
                 }
                 dgInformList.DataContext = informlist;
+                ucNoneMessage.Visibility = informlist.Count == 0 ? Visibility.Visible : Visibility.Hidden;
             }
         }
 
@@ -228,7 +236,11 @@ namespace EM.Client.Controls
 
         private void dgInformList_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            object selectobj = dgInformList.SelectedItem;
+            Member selectobj = dgInformList.SelectedItem as Member;
+            if (selectobj != null)
+            {
+                SetViewInform(selectobj.Id);
+            }
         }
     }
 }

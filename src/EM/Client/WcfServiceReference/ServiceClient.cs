@@ -5,19 +5,8 @@ namespace EM.Client.WcfServiceReference {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public class ServiceClient : System.ServiceModel.ClientBase<EM.Client.WcfServiceReference.IService>, EM.Client.WcfServiceReference.IService {
         
-        public ServiceClient() {
-        }
-        
-        public ServiceClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName) {
-        }
-        
-        public ServiceClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        public ServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
+        public ServiceClient() : 
+                base(new System.ServiceModel.BasicHttpBinding() { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max }, new System.ServiceModel.EndpointAddress(new EM.Client.SysConfig().GetElement("service"))) {
         }
         
         public ServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 

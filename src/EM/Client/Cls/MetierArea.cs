@@ -1,0 +1,9 @@
+namespace EM.Client.Cls
+{
+    /// <summary>
+    /// 从事领域
+    /// </summary>
+    public class MetierArea : CBase
+    {
+    }
+}
