@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls.Primitives;
 
 namespace Samples.Tutorials.ToolTips {
 
@@ -10,6 +11,10 @@ namespace Samples.Tutorials.ToolTips {
 
         public UserControlToolTipWindow() {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e) {
+            MyNotifyIcon.ShowCustomBalloon(new WelcomeBalloon(), PopupAnimation.Slide, 4000);
         }
 
         protected override void OnClosing(CancelEventArgs e) {
