@@ -67,7 +67,9 @@ namespace EM.Client
                 List<OleDbParameter> parameters = new List<OleDbParameter>();
                 foreach (string name in names)
                 {
-                    parameters.Add(new OleDbParameter("@" + name, row[name]));
+                    //Jet 不接受带毫秒的日期参数，日期按文本传
+                    object value = row[name] is DateTime ? ((DateTime)row[name]).ToString("yyyy-MM-dd HH:mm:ss") : row[name];
+                    parameters.Add(new OleDbParameter("@" + name, value));
                 }
                 if (exists)
                 {
