@@ -115,6 +115,34 @@ namespace EM.Client.Tests
         }
 
         [Fact]
+        public void ProfileListsFollowTheCountryAndTheSavedProfileReadsBack()
+        {
+            Exec("insert into t_province (fid, fname, fcountryid) values (11, '广东', 1)");
+            Exec("insert into t_province (fid, fname, fcountryid) values (21, '加州', 2)");
+            Exec("insert into t_city (fid, fname, fprovinceid) values (111, '深圳', 11)");
+            Exec("insert into t_user (uid, fusercode) values (1, 'u@b.com')");
+
+            // UCUserInformation: country -> province -> city, then UpdateUser
+            Assert.Equal(new[] { "广东" }, Column(new Provence().GetDataSet("t_province", " where fcountryid=" + 1), "fname"));
+            Assert.Equal(new[] { "深圳" }, Column(new City().GetDataSet("t_city", " where fprovinceid=" + 11), "fname"));
+            new User().Update("t_user", "fnickname='小王',flevel='3',ftype='0',fusername='王',fsex='男',fage='18-25岁',ftelephone='',fmobile='',fqq='',fmsn='',funit='', fblog='',fcountry=1,fprovince=11,fcity=111,ftrade=0,fposition=0,fworkinglife=0,fmetierarea='2;5',fcare='1',fmetierareavalue='审计;税务',fcarevalue='财务',frecord=0,fschool='',fupdatetime='" + DateTime.Now + "'", "where fusercode='u@b.com'");
+
+            SysUtil.UserCode = "u@b.com";
+            DataRow row = new User().GetUserByUserCode().Tables[0].Rows[0];
+            Assert.Equal(("小王", "3", "111", "2;5", "男"), (Convert.ToString(row["fnickname"]), Convert.ToString(row["flevel"]), Convert.ToString(row["fcity"]), Convert.ToString(row["fmetierarea"]), Convert.ToString(row["fsex"])));
+        }
+
+        [Fact]
+        public void FeedbackIsStoredInTheFeedbackTable()
+        {
+            // Question.btnOK_Click
+            new FeedBack().Save("t_feedback", "fid,ftype, freason, fcontent,fcreatorid,ffbcreatetime,fupdatetime,fstate",
+                "1,'功能建议','标题','内容',1,'" + DateTime.Now.ToString() + "','" + DateTime.Now.ToString() + "',0");
+            Assert.Equal("1", AccessHelper.ExecuteDataSet(" select max(fid) from t_feedback").Tables[0].Rows[0][0].ToString());
+            Assert.Equal(new[] { "功能建议" }, Column(new FeedBack().GetDataSet("t_feedback", ""), "ftype"));
+        }
+
+        [Fact]
         public void ClassifyExistenceAndErrors()
         {
             Exec("insert into T_AttributeValue (fid, faid, fvalue) values (1, 1, '财务')");
