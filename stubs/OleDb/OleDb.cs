@@ -126,7 +126,7 @@ namespace System.Data.OleDb
             return new OleDbDataReader(table);
         }
 
-        internal T Run<T>(Func<SqliteCommand, T> action)
+        private T Run<T>(Func<SqliteCommand, T> action)
         {
             using (SqliteCommand command = connection.Sqlite.CreateCommand())
             {
