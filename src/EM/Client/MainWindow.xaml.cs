@@ -93,11 +93,7 @@ namespace EM.Client
         private void menuRegister_Click(object sender, RoutedEventArgs e)
         {
             RegisterWindow rw = new RegisterWindow() { Owner = this, MWindow = this };
-            rw.OnRegisterLoginChanged += delegate
-            {
-                lblWelcome.Content = "欢迎【" + SysUtil.UserName + "】登陆e宝典";
-                lblAccount.Content = "您的账号【" + SysUtil.UserCode + "】";
-            };
+            rw.OnRegisterLoginChanged += delegate { ucUserInformation_OnSaveUserCodeOnMain(SysUtil.UserName, SysUtil.UserCode); };
             rw.ShowDialog();
         }
 
