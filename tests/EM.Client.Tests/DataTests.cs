@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using System.IO;
 using System.Linq;
-using System.Text;
 using EM.Client.Cls;
 using EM.Client.Common;
 using Xunit;
@@ -20,12 +18,6 @@ namespace EM.Client.Tests
         private static string[] Column(DataSet ds, string name)
         {
             return ds.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToString(r[name])).ToArray();
-        }
-
-        private static string LogText()
-        {
-            string path = Path.Combine(AppContext.BaseDirectory, "File.txt");
-            return File.Exists(path) ? File.ReadAllText(path, Encoding.Unicode) : "";
         }
 
         [Fact]

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using EM.Client;
 using EM.Client.Common;
 using Xunit;
@@ -24,6 +27,23 @@ namespace EM.Client.Tests
             SysUtil.UserName = null;
             SysUtil.UserId = null;
             SysUtil.IsLogin = false;
+        }
+
+        /// <summary>The client's log, File.txt (UTF-16), as it stands.</summary>
+        protected static string LogText()
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, "File.txt");
+            return File.Exists(path) ? File.ReadAllText(path, Encoding.Unicode) : "";
+        }
+
+        /// <summary>An http address on a loopback port that is free now.</summary>
+        protected static string FreeAddress()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return "http://127.0.0.1:" + port + "/";
         }
 
         protected static void Exec(string sql)

@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using EM.Client.Cls;
 using EM.Client.WcfServiceReference;
 using EM.Server;
@@ -20,10 +17,7 @@ namespace EM.Client.Tests
         public ServiceTests()
         {
             database = Path.Combine(Folder, "service.db");
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            string address = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/Service";
-            free.Stop();
+            string address = FreeAddress() + "Service";
             service = new ServiceStandIn(address, database);
             new SysConfig().SetElement("service", address);
         }
@@ -56,7 +50,7 @@ namespace EM.Client.Tests
             service.Dispose();
             KnwledgeCommon.UpdateKnowledgebyName("3", "fsupport");
             Assert.Equal("6", Support(new Knowledge().GetDataSet("T_Knowledge", "where fid=3")));
-            Assert.Contains("错误信息:", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "File.txt"), Encoding.Unicode));
+            Assert.Contains("错误信息:", LogText());
         }
 
         [Fact]

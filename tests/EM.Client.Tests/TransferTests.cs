@@ -18,10 +18,7 @@ namespace EM.Client.Tests
         /// <summary>A file server on loopback that knows one file and honours "Range: bytes=N-".</summary>
         private static HttpListener FileServer(out string address)
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            address = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-            free.Stop();
+            address = FreeAddress();
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(address);
             listener.Start();
@@ -74,7 +71,7 @@ namespace EM.Client.Tests
 
                 HttpDownLoadFile missing = new HttpDownLoadFile(address + "UploadFiles/none.doc");
                 Assert.Null(missing.GetFileStream());
-                Assert.Contains("下载时寻找服务器资源错误", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "File.txt"), Encoding.Unicode));
+                Assert.Contains("下载时寻找服务器资源错误", LogText());
             }
         }
 
