@@ -453,8 +453,9 @@ namespace EM.Client
         {
             DataGridRow row = UIHelper.TryFindFromPoint<DataGridRow>(dgMyStore, e.GetPosition(dgMyStore));
             ModifierKeys keys = Keyboard.PrimaryDevice.Modifiers;
-            // 如果此次单击的是数据行，且未摁下Ctrl或Shift，则反选此行（双击的第二下不反选）
-            if (row != null && e.ClickCount == 1 && (keys & ModifierKeys.Control) == 0 && (keys & ModifierKeys.Shift) == 0)
+            // 如果此次单击的是数据行（不是行内按钮），且未摁下Ctrl或Shift，则反选此行（双击的第二下不反选）
+            if (row != null && e.ClickCount == 1 && (keys & ModifierKeys.Control) == 0 && (keys & ModifierKeys.Shift) == 0
+                && UIHelper.TryFindFromPoint<ButtonBase>(dgMyStore, e.GetPosition(dgMyStore)) == null)
             {
                 row.IsSelected = !row.IsSelected;
                 e.Handled = true;
