@@ -314,6 +314,7 @@ namespace EM.Client
                     string linkStr = node.EditIcon; ;
                     System.Diagnostics.Process process = new System.Diagnostics.Process();
                     process.StartInfo.FileName = linkStr;
+                    process.StartInfo.UseShellExecute = true;
                     process.Start();
                 }
                 catch (Exception ex)
@@ -337,6 +338,7 @@ namespace EM.Client
             if (node != null)
             {
                 var id = node.Name;
+                knowledgeid = id;
                 KnowledgeDeView(id);
             }
         }
