@@ -126,6 +126,7 @@ namespace EM.Client
         private void btnRegist_Click(object sender, RoutedEventArgs e)
         {
             RegisterWindow rw = new RegisterWindow();
+            rw.OnRegisterLoginChanged += new RegisterWindow.RegisterLoginChanged(rw_OnRegisterLoginChanged);
             rw.Owner = this;
             rw.MWindow = MWindow;
             bool? result = rw.ShowDialog();

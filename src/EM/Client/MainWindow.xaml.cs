@@ -109,6 +109,11 @@ namespace EM.Client
 
         private void menuQuestion_Click(object sender, RoutedEventArgs e)
         {
+            if (!SysUtil.IsLogin)
+            {
+                MessageBox.Show("请先登录！");
+                return;
+            }
             new Question() { Owner = this }.ShowDialog();
         }
 
