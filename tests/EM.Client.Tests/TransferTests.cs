@@ -113,7 +113,7 @@ namespace EM.Client.Tests
 
             try
             {
-                new EmailManager().SendEmail(new SysConfig().GetSmtpUser(), "E宝典", "a@b.com;c@d.com", "取回密码", "你的密码是：pw");
+                new EmailManager().SendEmail(new SysConfig().GetSmtpUser(), "客户端", "a@b.com;c@d.com", "取回密码", "你的密码是：pw");
             }
             finally
             {

@@ -151,7 +151,7 @@ namespace EM.Client
 
         private void ucUserInformation_OnSaveUserCodeOnMain(string username, string usercode)
         {
-            lblWelcome.Content = "欢迎【" + username + "】登陆e宝典";
+            lblWelcome.Content = "欢迎【" + username + "】登陆";
             lblAccount.Content = "您的账号【" + usercode + "】";
         }
         #endregion
