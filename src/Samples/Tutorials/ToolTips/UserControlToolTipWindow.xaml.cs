@@ -14,7 +14,7 @@ namespace Samples.Tutorials.ToolTips {
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e) {
-            MyNotifyIcon.ShowCustomBalloon(new WelcomeBalloon(), PopupAnimation.Slide, 4000);
+            MyNotifyIcon.ShowCustomBalloon(new WelcomeBalloon(), PopupAnimation.Slide, 5000);
         }
 
         protected override void OnClosing(CancelEventArgs e) {
