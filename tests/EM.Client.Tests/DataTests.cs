@@ -37,18 +37,19 @@ namespace EM.Client.Tests
         }
 
         [Fact]
-        public void NoticesAreTheActiveOnesAndThoseMeantForTheUserNewestFirst()
+        public void NoticesAreTheActiveOnesMeantForTheUserNewestFirst()
         {
-            Exec("insert into t_user (uid, fusercode, fcountry, fcity) values (1, 'u@b.com', 86, 10)");
-            string columns = "insert into T_Inform (fid, ftitle, fstarttime, fendtime, fisdelete, fcountry, fupdatetime) values ";
-            Exec(columns + "(1, 'active', " + Day(-1) + ", " + Day(1) + ", 0, 1, " + Day(-3) + ")");
-            Exec(columns + "(2, 'deleted', " + Day(-1) + ", " + Day(1) + ", 1, 1, " + Day(-3) + ")");
-            Exec(columns + "(3, 'expired', " + Day(-9) + ", " + Day(-8) + ", 0, 1, " + Day(-3) + ")");
-            Exec(columns + "(4, 'for China', " + Day(-9) + ", " + Day(-8) + ", 0, 86, " + Day(-2) + ")");
+            Exec("insert into t_user (uid, fusercode, fcountry, fcity, fmetierarea) values (1, 'u@b.com', 86, 10, '2;5')");
+            string columns = "insert into T_Inform (fid, ftitle, fstarttime, fendtime, fisdelete, fcountry, fmetierarea, fupdatetime) values ";
+            Exec(columns + "(1, 'for China', " + Day(-1) + ", " + Day(1) + ", 0, 86, '', " + Day(-3) + ")");
+            Exec(columns + "(2, 'deleted', " + Day(-1) + ", " + Day(1) + ", 1, 86, '', " + Day(-3) + ")");
+            Exec(columns + "(3, 'expired', " + Day(-9) + ", " + Day(-8) + ", 0, 86, '', " + Day(-3) + ")");
+            Exec(columns + "(4, 'for others', " + Day(-1) + ", " + Day(1) + ", 0, 1, '1', " + Day(-2) + ")");
+            Exec(columns + "(5, 'for area 5', " + Day(-1) + ", " + Day(1) + ", 0, 1, '1;5', " + Day(-2) + ")");
 
             Assert.Null(new Inform().GetInfromByUser());
             SysUtil.UserCode = "u@b.com";
-            Assert.Equal(new[] { "4", "1" }, Column(new Inform().GetInfromByUser(), "fid"));
+            Assert.Equal(new[] { "5", "1" }, Column(new Inform().GetInfromByUser(), "fid"));
         }
 
         [Fact]

@@ -77,10 +77,10 @@ namespace EM.Client
                         try
                         {
                             filecount = int.Parse(vaule);
-                            filecount = filecount + 1;
                         }
                         catch { }
                     }
+                    filecount = filecount + 1;
                     ds.Tables[0].Rows[0][name] = filecount;
                     ds.Tables[0].Rows[0]["fupdatetime"] = DateTime.Now;
                     client.TransData(ds, "T_Knowledge");
@@ -106,10 +106,10 @@ namespace EM.Client
                     try
                     {
                         filecount = int.Parse(vaule);
-                        filecount = filecount + 1;
                     }
                     catch { }
                 }
+                filecount = filecount + 1;
                 know.Update("T_Knowledge",name+"="+filecount,"where fid="+fid);
             }
         }

@@ -33,7 +33,10 @@ namespace EM.Client
                 txtUserName.Text = sc.GetElement("loginname");
                 User user = new User();
                 DataSet ds = user.GetDataSet("t_user", "where fusercode = '" + SqlEscape(this.txtUserName.Text.Trim()) + "'");
-                this.txtPassword.Password = Convert.ToString(ds.Tables[0].Rows[0]["fpassword"]);
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    this.txtPassword.Password = Convert.ToString(ds.Tables[0].Rows[0]["fpassword"]);
+                }
                 this.cbRemberPwd.IsChecked = true;
             }
         }
@@ -92,9 +95,10 @@ namespace EM.Client
                                 }
                             }
                         }
-                        catch (Exception )
+                        catch (Exception ex)
                         {
                             log.Save(SysUtil.ip,"系统登录",  "", "", "", "登录", "", "失败", "", SysUtil.UserCode);
+                            MessageBox.Show("取回密码失败：" + ex.Message);
                         }
                        
                     }
@@ -233,9 +237,10 @@ namespace EM.Client
                     }
                 }
             }
-            catch (Exception )
+            catch (Exception ex)
             {
                 log.Save(EM.Client.Common.SysUtil.ip, "系统登录", "", "", "", "登录", "", "失败", "", SysUtil.UserCode);
+                MessageBox.Show("登录失败：" + ex.Message);
             }
         }
 

@@ -58,7 +58,7 @@ namespace EM.Client
                 return;
             }
             //验证email是否有效
-            Regex reg = new Regex("\\w+([-+. ']\\w+)*@\\w+([-.]\\w+)*\\.\\w+([-.]\\w+)*");
+            Regex reg = new Regex("^\\w+([-+. ']\\w+)*@\\w+([-.]\\w+)*\\.\\w+([-.]\\w+)*$");
             if (!reg.IsMatch(email))
             {
                 MessageBox.Show("Email格式错误！");

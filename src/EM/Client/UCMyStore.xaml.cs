@@ -145,7 +145,7 @@ namespace EM.Client
             SetLogoImage(ref logo, foldname, ftype);
 
             //用模块名称查询
-            string mysql = "select fbasetype from t_mystore where fkid= " + fid;
+            string mysql = "select fbasetype from t_mystore where fkid= " + fid + " and fuserid=" + SysUtil.UserId;
             DataSet myDS = AccessHelper.ExecuteDataSet(mysql);
             string itemValue = "";
             if (myDS.Tables[0].Rows.Count > 0)
@@ -179,10 +179,10 @@ namespace EM.Client
                         try
                         {
                             filecount = int.Parse(vaule);
-                            filecount = filecount + 1;
                         }
                         catch { }
                     }
+                    filecount = filecount + 1;
                     ds.Tables[0].Rows[0][name] = filecount;
                     ds.Tables[0].Rows[0]["fupdatetime"] = DateTime.Now;
                     client.TransData(ds, "T_Knowledge");
@@ -348,7 +348,7 @@ namespace EM.Client
         private void DeleteMyStoreByid(string fid)
         {
             MyStore ms = new MyStore();
-            DataSet ds = ms.GetDataSet("t_mystore", " where fkid = " + fid);
+            DataSet ds = ms.GetDataSet("t_mystore", " where fkid = " + fid + " and fuserid=" + SysUtil.UserId);
             string realfid = ds.Tables[0].Rows[0]["fid"].ToString();
             AccessHelper.ExecuteNonQuery("delete from t_mystore where fid = " + realfid);
         }

@@ -242,7 +242,7 @@ namespace EM.Client
         private void UpdateUser()
         {
             User user = new User();
-            string usercode = txtUserCode.Text;
+            string usercode = SysUtil.UserCode;
             string nickname = txtNickName.Text;
             string realname = txtRealName.Text;
             string tel=txtTel.Text;

@@ -406,7 +406,7 @@ namespace EM.Client
         {
             if (Store_OnClick != null)
             {
-                Store_OnClick(member.Id);
+                Store_OnClick(knowledgeid);
             }
         }
         #endregion

@@ -46,7 +46,7 @@ namespace EM.Client.Cls
                 {
                     if (!string.IsNullOrEmpty(fmet))
                     {
-                        strSqlfmetierarea = strSqlfmetierarea + " OR fmetierarea like '*" + fmet.Replace("'", "''") + "*'";
+                        strSqlfmetierarea = strSqlfmetierarea + " OR fmetierarea like '%" + fmet.Replace("'", "''") + "%'";
                     }
                 }
             }
@@ -58,7 +58,7 @@ namespace EM.Client.Cls
                 {
                     if (!string.IsNullOrEmpty(fc))
                     {
-                        strSqlcare = strSqlcare + "  OR fcare like '*" + fc.Replace("'", "''") + "*'";
+                        strSqlcare = strSqlcare + "  OR fcare like '%" + fc.Replace("'", "''") + "%'";
                     }
                 }
             }
@@ -71,7 +71,7 @@ namespace EM.Client.Cls
                 "  fstarttime < #" + UpdateTime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                 "  AND fendtime > #" + UpdateTime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                 " )" +
-                " OR fcountry=" + SqlNumber(fcountry) +
+                " AND (fcountry=" + SqlNumber(fcountry) +
                 "  OR fprovince=" + SqlNumber(fprovince) +
                 "  OR fcity=" + SqlNumber(fcity) +
                 "  OR flevel=" + SqlNumber(flevel) +
@@ -84,7 +84,7 @@ namespace EM.Client.Cls
                 "  OR fage=" + SqlNumber(fage) +
                 strSqlfmetierarea+
                 strSqlcare+
-                "  ORDER BY fupdatetime DESC";
+                ")  ORDER BY fupdatetime DESC";
 
             DataSet ds = new DataSet();
             ds = AccessHelper.ExecuteDataSet(strSql);

@@ -86,7 +86,7 @@ namespace EM.Client.Controls
                     if (!string.IsNullOrEmpty(str))
                     {
                         OpearUsers = OpearUsers + " OR fmetierarea like ?";
-                        parameters.Add(new OleDbParameter("@fmetierarea" + parameters.Count, "*" + str + "*"));
+                        parameters.Add(new OleDbParameter("@fmetierarea" + parameters.Count, "%" + str + "%"));
                     }
                 }
             }
@@ -101,7 +101,7 @@ namespace EM.Client.Controls
                     if (!string.IsNullOrEmpty(str))
                     {
                         Opearcare = Opearcare + "  OR fcare like ?";
-                        parameters.Add(new OleDbParameter("@fcare" + parameters.Count, "*" + str + "*"));
+                        parameters.Add(new OleDbParameter("@fcare" + parameters.Count, "%" + str + "%"));
                     }
                 }
             }
@@ -111,7 +111,7 @@ namespace EM.Client.Controls
             string incx = "SELECT * FROM T_Inform  WHERE   fisdelete=0 AND  fid IN(SELECT fid " +
                                                  "  FROM  t_inform WHERE  fstarttime < #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                                                  "  AND fendtime > #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
-                                                 " ) OR fcountry=?" +
+                                                 " ) AND (fcountry=?" +
                                                  "  OR fprovince=?" +
                                                  "  OR fcity=?" +
                                                  "  OR flevel=?" +
@@ -121,7 +121,7 @@ namespace EM.Client.Controls
                                                  "  OR fworkinglife=?" +
                                                  "  OR frecord=?" +
                                                  "  OR fsex=?" +
-                                                 "  OR fage=?" + OpearUsers + Opearcare + "  ORDER BY fupdatetime DESC";
+                                                 "  OR fage=?" + OpearUsers + Opearcare + ")  ORDER BY fupdatetime DESC";
             DataSet dsx = new DataSet();
             using (OleDbDataReader reader = AccessHelper.ExecuteReader(incx, parameters.ToArray()))
             {
