@@ -49,7 +49,7 @@ namespace EM.Client
                 paramList.Add(new OleDbParameter(key, o));
             }
             sqlParams = new OleDbParameter[paramList.Count];
-            Array.Copy((Array)paramList.ToArray(typeof(OleDbParameter)), 0, sqlParams, 0, paramList.Count);
+            Array.Copy(paramList.ToArray(typeof(OleDbParameter)), 0, sqlParams, 0, paramList.Count);
             return sqlParams;
         }
         /// <summary>

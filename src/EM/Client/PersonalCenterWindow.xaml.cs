@@ -18,7 +18,7 @@ namespace EM.Client
         {
             this.InitializeComponent();
 
-            ds = user.GetDataSet("t_user", "where fusercode = '"+ (Convert.ToString(Common.SysUtil.UserCode) ?? "").Replace("'", "''") +"'");
+            ds = user.GetDataSet("t_user", "where fusercode = '"+ (Common.SysUtil.UserCode ?? "").Replace("'", "''") +"'");
             if (ds.Tables[0].Rows.Count > 0)
             {
                 txtUserCode.Text = Convert.ToString(ds.Tables[0].Rows[0]["fusercode"]);

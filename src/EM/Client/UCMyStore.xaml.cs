@@ -1,7 +1,6 @@
 using EM.Client.Cls;
 using EM.Client.Common;
 using EM.Client.WcfServiceReference;
-using EM.Client.WcfServiceReference;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -361,8 +360,8 @@ namespace EM.Client
                 Member m = dgMyStore.SelectedItems[i] as Member;
                 if (m != null)
                 {
-                    string tablename = m.Id.ToString();
-                    string fileType = m.DocType.ToString();
+                    string tablename = m.Id;
+                    string fileType = m.DocType;
                     if (fileType == "知识文档")
                         DownSaveKnowledge(tablename);
                 }
@@ -399,7 +398,7 @@ namespace EM.Client
                     Member m = dgMyStore.SelectedItems[i] as Member;
                     if (m != null)
                     {
-                        string id = m.Id.ToString();
+                        string id = m.Id;
                         DeleteMyStoreByid(id);
                     }
                 }

@@ -202,9 +202,9 @@ namespace EM.Client
                 string where = "";
                 foreach (string str in strs)
                 {
-                    if (str.ToString() != string.Empty)
+                    if (str != string.Empty)
                     {
-                        where += string.Format(" fkeyword like '%{0}%' or ", str.ToString().Replace("'", "''"));
+                        where += string.Format(" fkeyword like '%{0}%' or ", str.Replace("'", "''"));
                     }
                 }
                 if (where != "")
