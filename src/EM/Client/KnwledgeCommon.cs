@@ -66,8 +66,7 @@ namespace EM.Client
             {
 
                 ServiceClient client = new ServiceClient();
-                DataSet ds = new DataSet();
-                ds = client.GetDataSet("T_Knowledge", "where fid=" + fid);
+                DataSet ds = client.GetDataSet("T_Knowledge", "where fid=" + fid);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     string vaule = ds.Tables[0].Rows[0][name].ToString();

@@ -213,7 +213,6 @@ namespace EM.Client
             try
             {
                 ServiceClient wcf = new ServiceClient();
-                ds = new DataSet();
                 ds = wcf.GetDataSet("t_user", "where fusercode = '" + SqlEscape(this.txtUserName.Text.Trim()) + "'");
                 if (ds.Tables[0].Rows.Count > 0)
                 {
@@ -268,7 +267,7 @@ namespace EM.Client
         {
             if (this.cbRemberPwd.IsChecked == false && this.cbAutoLogin.IsChecked == true)
             {
-                this.cbAutoLogin.IsChecked = false; ;
+                this.cbAutoLogin.IsChecked = false;
             }
         }
     }

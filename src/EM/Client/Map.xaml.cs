@@ -37,12 +37,10 @@ namespace EM.Client
 
                 strBody = strBody.Replace("/UploadFiles/image/", "http://www.images.example:89/UploadFiles/image/");
 
-                ObjectForScriptHelper s = new ObjectForScriptHelper(this);           
-                wb.ObjectForScripting = s;    
+                wb.ObjectForScripting = new ObjectForScriptHelper(this);
 
-                string h = ConvertExtendedASCII(strBody);
-                html = h;
-                wb.NavigateToString(h);
+                html = ConvertExtendedASCII(strBody);
+                wb.NavigateToString(html);
             }
         }
 

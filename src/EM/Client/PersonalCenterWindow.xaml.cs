@@ -72,9 +72,8 @@ namespace EM.Client
 
         private void InitCombobox()
         {
-            DataSet ds = new DataSet();
             EM.Client.Cls.UserType ut = new EM.Client.Cls.UserType();
-            ds = ut.GetDataSet("t_type", "");
+            DataSet ds = ut.GetDataSet("t_type", "");
             this.SetComboboxItemsSource(ds, cbType, "name", "fid");
 
             EM.Client.Cls.UserLevel ul = new EM.Client.Cls.UserLevel();

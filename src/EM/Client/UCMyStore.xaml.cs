@@ -45,8 +45,7 @@ namespace EM.Client
                 if (SysUtil.IsLogin)
                 {
                     MyStore ms = new MyStore();
-                    DataSet ds = new DataSet();
-                    ds = ms.GetDataSet("select distinct fbasetype from T_MyStore where fuserid=" + SysUtil.UserId);
+                    DataSet ds = ms.GetDataSet("select distinct fbasetype from T_MyStore where fuserid=" + SysUtil.UserId);
                     List<PropertyNodeItem> liststore = new List<PropertyNodeItem>();
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
@@ -166,8 +165,7 @@ namespace EM.Client
             try
             {
                 ServiceClient client = new ServiceClient();
-                DataSet ds = new DataSet();
-                ds = client.GetDataSet("T_Knowledge", "where fid=" + fid);
+                DataSet ds = client.GetDataSet("T_Knowledge", "where fid=" + fid);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     string vaule = ds.Tables[0].Rows[0][name].ToString();
@@ -214,8 +212,7 @@ namespace EM.Client
 
             //库名
             string sql = "select * from v_mystore where mystore.fbasetype = '" + SqlText(basetype) + "' and fuserid=" + SysUtil.UserId;
-            DataSet _ds = new DataSet();
-            _ds = AccessHelper.ExecuteDataSet(sql);
+            DataSet _ds = AccessHelper.ExecuteDataSet(sql);
             ObservableCollection<Member> items = new ObservableCollection<Member>();
             for (int i = 0; i < _ds.Tables[0].Rows.Count; i++)
             {

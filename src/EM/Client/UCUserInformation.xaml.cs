@@ -38,9 +38,8 @@ namespace EM.Client
         public event SaveUserCodeOnMain OnSaveUserCodeOnMain;
         private void InitUser()
         {
-            DataSet set = new DataSet();
             User user = new User();
-            set = user.GetDataSet("t_user", "where fusercode = '" + SqlText(SysUtil.UserCode) + "'");
+            DataSet set = user.GetDataSet("t_user", "where fusercode = '" + SqlText(SysUtil.UserCode) + "'");
             if(set.Tables[0].Rows.Count>0)
             {
                 txtUserCode.Text = Convert.ToString(set.Tables[0].Rows[0]["fusercode"]);
@@ -201,9 +200,8 @@ namespace EM.Client
         /// </summary>
         private void InitCombobox()
         {
-            DataSet set=new DataSet();
             UserType type=new UserType();
-            set=type.GetDataSet("t_type","");
+            DataSet set=type.GetDataSet("t_type","");
             SetComboboxItemsSource(set,this.cbType,"name","fid");
             UserLevel level = new UserLevel();
             set = level.GetDataSet("t_level", "");

@@ -91,7 +91,7 @@ namespace EM.Client
             }
 
             this.lblDocName.Content = tempFtile;
-            this.tbDocCtx.Text = Convert.ToString(clientResult.Tables[0].Rows[0]["fdescribe"]); ;
+            this.tbDocCtx.Text = Convert.ToString(clientResult.Tables[0].Rows[0]["fdescribe"]);
             this.tbDoccomment.Text = Convert.ToString(clientResult.Tables[0].Rows[0]["fcomment"]);
             this.lbSupport.Content = Convert.ToString(clientResult.Tables[0].Rows[0]["fsupport"]);
             this.lbOppose.Content = Convert.ToString(clientResult.Tables[0].Rows[0]["foppose"]);
@@ -311,7 +311,7 @@ namespace EM.Client
             {
                 try
                 {
-                    string linkStr = node.EditIcon; ;
+                    string linkStr = node.EditIcon;
                     System.Diagnostics.Process process = new System.Diagnostics.Process();
                     process.StartInfo.FileName = linkStr;
                     process.StartInfo.UseShellExecute = true;

@@ -10,14 +10,11 @@ namespace EM.Client.Cls
 
         public DataSet GetClassify()
         {
-            DataSet dstemp = new DataSet();
             string strsql="select * from T_AttributeValue where faid = 1";
-            dstemp = AccessHelper.ExecuteDataSet(strsql);
-            return dstemp;
+            return AccessHelper.ExecuteDataSet(strsql);
         }
         public DataSet GetRecommendClassify()
         {
-            DataSet dstemp = new DataSet();
             string strsql =
 @"select * from T_AttributeValue where fid in
 (
@@ -26,8 +23,7 @@ where
 fknowledgeid in (select fid from T_Knowledge where fisrecommend = 1)
 and faid = 1
 )";
-            dstemp = AccessHelper.ExecuteDataSet(strsql);
-            return dstemp;
+            return AccessHelper.ExecuteDataSet(strsql);
         }
     }
 }

@@ -17,10 +17,8 @@ namespace EM.Client.Cls
         /// <returns></returns>
         public virtual DataSet GetDataSet(string tableName, string where)
         {
-            DataSet set = null;
             string sql = "select * from " + tableName+" "+where;
-            set = AccessHelper.ExecuteDataSet(sql);
-            return set;
+            return AccessHelper.ExecuteDataSet(sql);
         }
         /// <summary>
         /// 获得DataSet根据sql
@@ -29,9 +27,7 @@ namespace EM.Client.Cls
         /// <returns></returns>
         public virtual DataSet GetDataSet(string sql)
         {
-            DataSet set = null;
-            set = AccessHelper.ExecuteDataSet(sql);
-            return set;
+            return AccessHelper.ExecuteDataSet(sql);
         }
         /// <summary>
         /// 保存
@@ -67,8 +63,7 @@ namespace EM.Client.Cls
             try
             {
                 string sql = "select * from " + tableName + " " + where;
-                DataSet set = new DataSet();
-                set = AccessHelper.ExecuteDataSet(sql);
+                DataSet set = AccessHelper.ExecuteDataSet(sql);
                 if(set.Tables[0].Rows.Count>0)
                 {
                     res = true;

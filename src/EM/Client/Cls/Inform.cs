@@ -86,9 +86,7 @@ namespace EM.Client.Cls
                 strSqlcare+
                 ")  ORDER BY fupdatetime DESC";
 
-            DataSet ds = new DataSet();
-            ds = AccessHelper.ExecuteDataSet(strSql);
-            return ds;
+            return AccessHelper.ExecuteDataSet(strSql);
         }
 
         private static string SqlNumber(string value)

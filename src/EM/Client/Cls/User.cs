@@ -60,10 +60,7 @@ namespace EM.Client.Cls
             string where = " where fusercode = '" + userCode + "'";
             string sql = "select * from t_user" + where;
 
-            DataSet ds = new DataSet();
-
-            ds = AccessHelper.ExecuteDataSet(sql);
-            return ds;
+            return AccessHelper.ExecuteDataSet(sql);
         }
     }
 }

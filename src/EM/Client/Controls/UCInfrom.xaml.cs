@@ -183,8 +183,7 @@ namespace EM.Client.Controls
             string inc = "select * from t_inform where fisdelete=0 and fstarttime <= #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                                                  "  AND fendtime >= #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                                                  "  order by fupdatetime desc";
-            DataSet ds = new DataSet();
-            ds = AccessHelper.ExecuteDataSet(inc);
+            DataSet ds = AccessHelper.ExecuteDataSet(inc);
 
             if (ds != null)
             {
