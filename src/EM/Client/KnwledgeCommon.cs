@@ -69,13 +69,13 @@ namespace EM.Client
                 DataSet ds = client.GetDataSet("T_Knowledge", "where fid=" + fid);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    string vaule = ds.Tables[0].Rows[0][name].ToString();
+                    string value = ds.Tables[0].Rows[0][name].ToString();
                     int filecount = 0;
-                    if (!string.IsNullOrEmpty(vaule))
+                    if (!string.IsNullOrEmpty(value))
                     {
                         try
                         {
-                            filecount = int.Parse(vaule);
+                            filecount = int.Parse(value);
                         }
                         catch { }
                     }
@@ -98,13 +98,13 @@ namespace EM.Client
             DataSet ds = know.GetDataSet("T_Knowledge", "where fid=" + fid);
             if (ds.Tables[0].Rows.Count > 0)
             {
-                string vaule = ds.Tables[0].Rows[0][name].ToString();
+                string value = ds.Tables[0].Rows[0][name].ToString();
                 int filecount = 0;
-                if (!string.IsNullOrEmpty(vaule))
+                if (!string.IsNullOrEmpty(value))
                 {
                     try
                     {
-                        filecount = int.Parse(vaule);
+                        filecount = int.Parse(value);
                     }
                     catch { }
                 }

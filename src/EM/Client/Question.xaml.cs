@@ -19,9 +19,9 @@ namespace EM.Client
             InitializeComponent();
             try
             {
-                QuestionType clstemp = new QuestionType();
-                XmlNodeList nltemp = clstemp.GetQuestionTypeList();
-                foreach (XmlNode node in nltemp)
+                QuestionType questionType = new QuestionType();
+                XmlNodeList types = questionType.GetQuestionTypeList();
+                foreach (XmlNode node in types)
                 {
                     comboBox1.Items.Add(node.InnerText);
                 }
@@ -45,22 +45,22 @@ namespace EM.Client
             {
                 MessageBox.Show("请填写内容！"); return;
             }
-            FeedBack clstemp = new FeedBack();
+            FeedBack feedBack = new FeedBack();
             string sql = " select max(fid) from t_feedback";
-            DataSet dstemp = AccessHelper.ExecuteDataSet(sql);
+            DataSet ds = AccessHelper.ExecuteDataSet(sql);
             string strfid = "1";
-            if (dstemp != null)
+            if (ds != null)
             {
                 try
                 {
-                    int fid = int.Parse(dstemp.Tables[0].Rows[0][0].ToString());
+                    int fid = int.Parse(ds.Tables[0].Rows[0][0].ToString());
                     fid += 1;
                     strfid = fid.ToString();
                 }
                 catch { strfid = "1"; }
             }
             string strUserID = SysUtil.UserId;
-            clstemp.Save("t_feedback", "fid,ftype, freason, fcontent,fcreatorid,ffbcreatetime,fupdatetime,fstate",
+            feedBack.Save("t_feedback", "fid,ftype, freason, fcontent,fcreatorid,ffbcreatetime,fupdatetime,fstate",
                 strfid+",'" + comboBox1.SelectedValue.ToString().Replace("'", "''") + "','" + txtTitle.Text.Trim().Replace("'", "''") + "','" + strCtx.Replace("'", "''") + "',"+strUserID+",'" +
                 System.DateTime.Now.ToString() + "','" + System.DateTime.Now.ToString() + "',0");
             MessageBox.Show("提交成功!");

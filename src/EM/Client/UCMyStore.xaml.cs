@@ -116,7 +116,7 @@ namespace EM.Client
         }
         #endregion
         #region 初始化 收藏数量
-        private void InitDgMyStroe(int count)
+        private void InitDgMyStore(int count)
         {
         }
         #endregion
@@ -168,14 +168,14 @@ namespace EM.Client
                 DataSet ds = client.GetDataSet("T_Knowledge", "where fid=" + fid);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    string vaule = ds.Tables[0].Rows[0][name].ToString();
+                    string value = ds.Tables[0].Rows[0][name].ToString();
 
                     int filecount = 0;
-                    if (!string.IsNullOrEmpty(vaule))
+                    if (!string.IsNullOrEmpty(value))
                     {
                         try
                         {
-                            filecount = int.Parse(vaule);
+                            filecount = int.Parse(value);
                         }
                         catch { }
                     }
@@ -357,10 +357,10 @@ namespace EM.Client
                 Member m = dgMyStore.SelectedItems[i] as Member;
                 if (m != null)
                 {
-                    string tablename = m.Id;
+                    string fid = m.Id;
                     string fileType = m.DocType;
                     if (fileType == "知识文档")
-                        DownSaveKnowledge(tablename);
+                        DownSaveKnowledge(fid);
                 }
             }
             if (Down_OnDownClick != null)

@@ -79,42 +79,42 @@ namespace EM.Client
         /// <param name="fid"></param>
         private void KnowledgeDeView(string fid)
         {
-            var client = new Knowledge();
+            var knowledge = new Knowledge();
             long id;
             long.TryParse(fid, out id);
-            DataSet clientResult = client.GetDataSet("t_Knowledge", "where fid = " + id);
+            DataSet ds = knowledge.GetDataSet("t_Knowledge", "where fid = " + id);
 
-            string tempFtile = Convert.ToString(clientResult.Tables[0].Rows[0]["ftitle"]);
-            if (tempFtile.Contains('\n'))
+            string title = Convert.ToString(ds.Tables[0].Rows[0]["ftitle"]);
+            if (title.Contains('\n'))
             {
-                tempFtile = tempFtile.Replace("\n","");
+                title = title.Replace("\n","");
             }
 
-            this.lblDocName.Content = tempFtile;
-            this.tbDocCtx.Text = Convert.ToString(clientResult.Tables[0].Rows[0]["fdescribe"]);
-            this.tbDoccomment.Text = Convert.ToString(clientResult.Tables[0].Rows[0]["fcomment"]);
-            this.lbSupport.Content = Convert.ToString(clientResult.Tables[0].Rows[0]["fsupport"]);
-            this.lbOppose.Content = Convert.ToString(clientResult.Tables[0].Rows[0]["foppose"]);
-            string Ficon = Convert.ToString(clientResult.Tables[0].Rows[0]["foldname"]);
-            string flogoicon = Convert.ToString(clientResult.Tables[0].Rows[0]["flogo"]);//上传的图片
-            SetLogoImage(ref flogoicon, Ficon);//用户没有上传图片时才用默认图
+            this.lblDocName.Content = title;
+            this.tbDocCtx.Text = Convert.ToString(ds.Tables[0].Rows[0]["fdescribe"]);
+            this.tbDoccomment.Text = Convert.ToString(ds.Tables[0].Rows[0]["fcomment"]);
+            this.lbSupport.Content = Convert.ToString(ds.Tables[0].Rows[0]["fsupport"]);
+            this.lbOppose.Content = Convert.ToString(ds.Tables[0].Rows[0]["foppose"]);
+            string foldname = Convert.ToString(ds.Tables[0].Rows[0]["foldname"]);
+            string flogoicon = Convert.ToString(ds.Tables[0].Rows[0]["flogo"]);//上传的图片
+            SetLogoImage(ref flogoicon, foldname);//用户没有上传图片时才用默认图
             ImageBrush ibrush = new ImageBrush();
             ibrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/" + flogoicon, UriKind.RelativeOrAbsolute));
             this.imgDoc.Source = ibrush.ImageSource;
             string pSize = "";
             try
             {
-                int fsize = int.Parse(clientResult.Tables[0].Rows[0]["fsize"].ToString());
+                int fsize = int.Parse(ds.Tables[0].Rows[0]["fsize"].ToString());
                 double mbSize = fsize / 1024.0;
                 pSize = mbSize.ToString("0.0");
             }
             catch { }
             this.lblSize.Content = pSize;
-            this.lbUpdateTime.Content = Convert.ToString(clientResult.Tables[0].Rows[0]["fupdatetime"]);
+            this.lbUpdateTime.Content = Convert.ToString(ds.Tables[0].Rows[0]["fupdatetime"]);
 
 
             //评分
-            string frecommend = Convert.ToString(clientResult.Tables[0].Rows[0]["frecommend"]);
+            string frecommend = Convert.ToString(ds.Tables[0].Rows[0]["frecommend"]);
             string path = string.Empty;
             switch (frecommend)
             {
@@ -137,8 +137,8 @@ namespace EM.Client
             this.imgDocRecommend.Source = ibrush.ImageSource;
 
             //获取推荐信息
-            var newtmpkeyword = Convert.ToString(clientResult.Tables[0].Rows[0]["fkeyword"]);
-            GetRecommendAbort(newtmpkeyword);
+            var keyword = Convert.ToString(ds.Tables[0].Rows[0]["fkeyword"]);
+            GetRecommendAbort(keyword);
 
             //获取相关链接
             GetT_InterrelatedAD();

@@ -32,8 +32,8 @@ namespace EM.Client.Cls
 
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    string uiduid = ds.Tables[0].Rows[0][0].ToString();
-                    if (!string.IsNullOrEmpty(uiduid))
+                    string maxUid = ds.Tables[0].Rows[0][0].ToString();
+                    if (!string.IsNullOrEmpty(maxUid))
                     {
                         int uidint = int.Parse(ds.Tables[0].Rows[0][0].ToString());
                         uid = (uidint + 1).ToString();

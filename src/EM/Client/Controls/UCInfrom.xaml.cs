@@ -46,7 +46,7 @@ namespace EM.Client.Controls
         /// </summary>
         private void InitNoticeEX()
         {
-            DateTime nowttime = System.DateTime.Now;
+            DateTime nowtime = System.DateTime.Now;
             User user = new User();
             DataSet ds = user.GetUserByUserCode();
             string flevel = Convert.ToString(ds.Tables[0].Rows[0]["flevel"]);
@@ -76,31 +76,31 @@ namespace EM.Client.Controls
             parameters.Add(new OleDbParameter("@fsex", fsex));
             parameters.Add(new OleDbParameter("@fage", fage));
 
-            string[] aryopusers = fmetierarea.Split(new[] { ';' });
-            string OpearUsers = "";
+            string[] strfmetierarea = fmetierarea.Split(new[] { ';' });
+            string strSqlfmetierarea = "";
 
-            if(aryopusers!=null)
+            if(strfmetierarea!=null)
             {
-                foreach (string str in aryopusers)
+                foreach (string str in strfmetierarea)
                 {
                     if (!string.IsNullOrEmpty(str))
                     {
-                        OpearUsers = OpearUsers + " OR fmetierarea like ?";
+                        strSqlfmetierarea = strSqlfmetierarea + " OR fmetierarea like ?";
                         parameters.Add(new OleDbParameter("@fmetierarea" + parameters.Count, "%" + str + "%"));
                     }
                 }
             }
 
-            string[] aryopcare = fcare.Split(new[] { ';' });
-            string Opearcare = "";
+            string[] strcare = fcare.Split(new[] { ';' });
+            string strSqlcare = "";
 
-            if (aryopusers != null)
+            if (strcare != null)
             {
-                foreach (string str in aryopcare)
+                foreach (string str in strcare)
                 {
                     if (!string.IsNullOrEmpty(str))
                     {
-                        Opearcare = Opearcare + "  OR fcare like ?";
+                        strSqlcare = strSqlcare + "  OR fcare like ?";
                         parameters.Add(new OleDbParameter("@fcare" + parameters.Count, "%" + str + "%"));
                     }
                 }
@@ -109,8 +109,8 @@ namespace EM.Client.Controls
 
 
             string incx = "SELECT * FROM T_Inform  WHERE   fisdelete=0 AND  fid IN(SELECT fid " +
-                                                 "  FROM  t_inform WHERE  fstarttime < #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
-                                                 "  AND fendtime > #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
+                                                 "  FROM  t_inform WHERE  fstarttime < #" + nowtime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
+                                                 "  AND fendtime > #" + nowtime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                                                  " ) AND (fcountry=?" +
                                                  "  OR fprovince=?" +
                                                  "  OR fcity=?" +
@@ -121,7 +121,7 @@ namespace EM.Client.Controls
                                                  "  OR fworkinglife=?" +
                                                  "  OR frecord=?" +
                                                  "  OR fsex=?" +
-                                                 "  OR fage=?" + OpearUsers + Opearcare + ")  ORDER BY fupdatetime DESC";
+                                                 "  OR fage=?" + strSqlfmetierarea + strSqlcare + ")  ORDER BY fupdatetime DESC";
             DataSet dsx = new DataSet();
             using (OleDbDataReader reader = AccessHelper.ExecuteReader(incx, parameters.ToArray()))
             {
@@ -179,9 +179,9 @@ namespace EM.Client.Controls
 
         private void InitNoticeBy()
         {
-            DateTime nowttime = System.DateTime.Now;
-            string inc = "select * from t_inform where fisdelete=0 and fstarttime <= #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
-                                                 "  AND fendtime >= #" + nowttime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
+            DateTime nowtime = System.DateTime.Now;
+            string inc = "select * from t_inform where fisdelete=0 and fstarttime <= #" + nowtime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
+                                                 "  AND fendtime >= #" + nowtime.ToString("yyyy-MM-dd HH:mm:ss") + "#" +
                                                  "  order by fupdatetime desc";
             DataSet ds = AccessHelper.ExecuteDataSet(inc);
 
