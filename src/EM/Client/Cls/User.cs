@@ -35,7 +35,7 @@ namespace EM.Client.Cls
                     string maxUid = ds.Tables[0].Rows[0][0].ToString();
                     if (!string.IsNullOrEmpty(maxUid))
                     {
-                        int uidint = int.Parse(ds.Tables[0].Rows[0][0].ToString());
+                        int uidint = int.Parse(maxUid);
                         uid = (uidint + 1).ToString();
                     }
                 }
